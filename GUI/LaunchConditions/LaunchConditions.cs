@@ -31,7 +31,7 @@ namespace taldario.PDFCreator.Setup.GUI.LaunchConditions
         }
     }
 
-    // The update check is left out: it does not fit the size limit.
+    // The update check is left out.
     public class CheckUpdateOrExitLaunchCondition : ILaunchCondition
     {
         public bool CheckCondition() => true;
